@@ -86,6 +86,7 @@ namespace MiamiGame.Character
                 Debug.LogError("Set power of Hero's Telekinesis for each skill level");
             }
 
+            UpdateStat();
             telekinesisImage = TelekinesisButton.GetComponent<Image>();
             // Detached so it can be placed on the target in world space without following the
             // hero.
@@ -437,6 +438,7 @@ namespace MiamiGame.Character
             humanoid.ReplaceOnRagdoll(true, out GameObject ragdoll);
             targetRigidbody = ragdoll.GetComponentInChildren<Rigidbody>();
             target = targetRigidbody.gameObject;
+            targetCollider = target.GetComponent<Collider>();
             EntityManager.Instance.OverallAlarm(player, humanoid, transform.position);
             return true;
         }

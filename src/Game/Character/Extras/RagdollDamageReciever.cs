@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Game.Character.Extras
+{
+    public class RagdollDamageReciever : MonoBehaviour
+    {
+        public RagdollStatus RdStatus = new RagdollStatus();
+    }
+}

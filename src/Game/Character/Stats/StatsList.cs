@@ -1,0 +1,7 @@
+namespace Game.Character.Stats
+{
+    public enum StatsList
+    {
+        Telekinesis
+    }
+}

@@ -1,0 +1,8 @@
+namespace Game.GlobalComponent
+{
+    public enum MessageType
+    {
+        NotEnough,
+        NoTarget
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Game.Vehicle
+{
+    public class DrivableMotorcycle : MonoBehaviour
+    {
+        public Object CurrentDriver;
+        public DummyDriver DummyDriver;
+    }
+}

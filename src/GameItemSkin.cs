@@ -1,0 +1,6 @@
+/// <summary>
+/// A skin that a costume set groups.
+/// </summary>
+public class GameItemSkin : Game.Items.GameItem
+{
+}
