@@ -1,5 +1,6 @@
 using System.Linq;
 using Game.GPS;
+using Game.Traffic;
 using UnityEngine;
 using Xunit;
 
@@ -46,6 +47,29 @@ public class GpsTests
 
 		Assert.Null(scene.GpsLine.PathArray);
 		Assert.False(scene.Ribbon.GetComponent<MeshRenderer>().enabled);
+	}
+
+	[Fact]
+	public void TargetInAnEmptyEdgeSectorGetsTheNearestNodeNotOneAcrossTheGrid()
+	{
+		DemoScene scene = Scene();
+		scene.GpsLine.TargetPos = new Vector3(75, 0, -8);
+		DemoScene.Frames(1);
+
+		Assert.Equal(new Vector3(37, 0, -8), scene.GpsLine.PathArray[0]);
+	}
+
+	[Fact]
+	public void ANewSceneRoutesOverItsOwnRoadsOnly()
+	{
+		Scene();
+		DemoScene.Frames(1);
+		DemoScene scene = Scene();
+		foreach (RoadPoint point in TrafficManager.Instance.RoadPoints)
+			point.Point += new Vector3(0, 0, 40);
+		DemoScene.Frames(1);
+
+		Assert.Equal(new Vector3(37, 0, 32), scene.GpsLine.PathArray[0]);
 	}
 
 	[Fact]

@@ -66,9 +66,13 @@ public class TelekinesisTests
 		Assert.True(ragdoll.activeInHierarchy);
 		Assert.Null(ragdoll.transform.parent);
 		Assert.True(Holding);
-		Vector3 body = ragdoll.GetComponentInChildren<Rigidbody>().transform.position;
-		Assert.True(Vector3.Distance(body, grabbedAt) > 5);
+		Rigidbody body = ragdoll.GetComponentInChildren<Rigidbody>();
+		Assert.True(Vector3.Distance(body.transform.position, grabbedAt) > 5);
 		Assert.Equal(100 - 11 * 0.5f, scene.Player.stats.stamina.Current);
+
+		DemoScene.Press(Button);
+		Assert.False(Holding);
+		Assert.True(body.useGravity);
 	}
 
 	[Fact]

@@ -42,6 +42,7 @@ namespace Game.GPS
 		public static void Init(RoadPoint[] roadPointsArray)
 		{
 			roadPoints = roadPointsArray;
+			roadPointsMap.Clear();
 
 			// Replaces the 50 m default, so that value only applies before Init.
 			maxRadiusForRoadsSearch = TrafficManager.NodesMaxDistance;
@@ -507,6 +508,10 @@ namespace Game.GPS
                     if(z < 0)
                         break;
 
+                    // A column outside the grid would wrap into the row before or after.
+                    if(i < 0 || i >= sectorLineCount)
+                        continue;
+
                     int j = z;
                     ringSectors.Add(i + j * sectorLineCount);
                 }
@@ -517,6 +522,10 @@ namespace Game.GPS
                 {
                     if(w >= sectorLineCount)
                         break;
+
+                    // A column outside the grid would wrap into the row before or after.
+                    if(i < 0 || i >= sectorLineCount)
+                        continue;
 
                     int j = w;
                     ringSectors.Add(i + j * sectorLineCount);

@@ -439,6 +439,7 @@ namespace MiamiGame.Character
             targetRigidbody = ragdoll.GetComponentInChildren<Rigidbody>();
             target = targetRigidbody.gameObject;
             targetCollider = target.GetComponent<Collider>();
+            targetUseGravity = targetRigidbody.useGravity;
             EntityManager.Instance.OverallAlarm(player, humanoid, transform.position);
             return true;
         }
@@ -509,8 +510,9 @@ namespace MiamiGame.Character
                     return true;
                 }
 
-                // A held target that was deactivated switches the hold's effects off.
-                AnimationSpriteVFXSetActive(false);
+                // A held target that was deactivated is released, which switches the hold's
+                // effects off.
+                BreakTelekinesis();
                 return false;
             }
 
