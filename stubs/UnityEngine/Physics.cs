@@ -17,7 +17,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 	}
 
@@ -108,7 +107,7 @@ namespace UnityEngine
 					far = Math.Min(far, Math.Max(low / direction[i], high / direction[i]));
 				}
 				if (near <= far && near < hitInfo.distance)
-					hitInfo = new RaycastHit { collider = box, distance = near, point = ray.origin + ray.direction * near };
+					hitInfo = new RaycastHit { collider = box, distance = near };
 			}
 			return hitInfo.collider != null;
 		}
