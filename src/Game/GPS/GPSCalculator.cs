@@ -475,84 +475,79 @@ namespace Game.GPS
 
             List<int> ringSectors = new List<int>(); // Lista di settori per "anello" attorno al settore centrale
 
-            int x; // Leftmost circle sector
-            int y; // Upper circle sector
+            int minColumn;
+            int maxColumn;
 
-            // x and y are the left and right column bounds (index % sectorLineCount), and z and w
-            // the top and bottom row bounds (index / sectorLineCount). Each pass widens all four
-            // by one.
-            x = y = sector % sectorLineCount; // Origin
+            // Columns are index % sectorLineCount and rows index / sectorLineCount. Each pass
+            // widens all four bounds by one.
+            minColumn = maxColumn = sector % sectorLineCount; // Origin
 
-            int z; // Rightmost circle sector
-            int w; // Lower circle sector
+            int minRow;
+            int maxRow;
 
-            z = w = sector / sectorLineCount; // Origin
+            minRow = maxRow = sector / sectorLineCount; // Origin
 
             // Stops at the first ring holding any node. It also stops once all four bounds have
             // left the grid, and then the result is null. Nodes in farther rings are not compared,
             // even if closer.
-            while(resultRoadPoint == null && (x >= 0 || y < sectorLineCount || z >= 0 || w < sectorLineCount))
+            while(resultRoadPoint == null && (minColumn >= 0 || maxColumn < sectorLineCount || minRow >= 0 || maxRow < sectorLineCount))
             {
                 ringSectors.Clear();
 
                 // Ogni cerchio è composto da due linee verticali e due linee orizzontali
-                x -= 1;
-                y += 1;
-                z -= 1;
-                w += 1;
+                minColumn -= 1;
+                maxColumn += 1;
+                minRow -= 1;
+                maxRow += 1;
 
                 // Aggiunge la linea verticale superiore
-                for(int i = x; i <= y; i++)
+                for(int i = minColumn; i <= maxColumn; i++)
                 {
                     // A row outside the grid is skipped entirely.
-                    if(z < 0)
+                    if(minRow < 0)
                         break;
 
                     // A column outside the grid would wrap into the row before or after.
                     if(i < 0 || i >= sectorLineCount)
                         continue;
 
-                    int j = z;
-                    ringSectors.Add(i + j * sectorLineCount);
+                    ringSectors.Add(i + minRow * sectorLineCount);
                 }
 
                 // Aggiunge la linea verticale inferiore
 
-                for(int i = x; i <= y; i++)
+                for(int i = minColumn; i <= maxColumn; i++)
                 {
-                    if(w >= sectorLineCount)
+                    if(maxRow >= sectorLineCount)
                         break;
 
                     // A column outside the grid would wrap into the row before or after.
                     if(i < 0 || i >= sectorLineCount)
                         continue;
 
-                    int j = w;
-                    ringSectors.Add(i + j * sectorLineCount);
+                    ringSectors.Add(i + maxRow * sectorLineCount);
                 }
 
                 // Aggiunge la linea orizzontale sinistra
 
-                for(int i = z + 1; i < w; i++)
+                for(int i = minRow + 1; i < maxRow; i++)
                 {
-                    // Rows run from z + 1 to w - 1, so the corners already added with the rows are
-                    // not added twice.
-                    if(x < 0)
+                    // Rows run from minRow + 1 to maxRow - 1, so the corners already added with the
+                    // rows are not added twice.
+                    if(minColumn < 0)
                         break;
 
-                    int j = x;
-                    ringSectors.Add(j + i * sectorLineCount);
+                    ringSectors.Add(minColumn + i * sectorLineCount);
                 }
 
                 // Aggiunge la linea orizzontale destra
 
-                for(int i = z + 1; i < w; i++)
+                for(int i = minRow + 1; i < maxRow; i++)
                 {
-                    if(y >= sectorLineCount)
+                    if(maxColumn >= sectorLineCount)
                         break;
 
-                    int j = y;
-                    ringSectors.Add(j + i * sectorLineCount);
+                    ringSectors.Add(maxColumn + i * sectorLineCount);
                 }
 
                 resultRoadPoint = GetNearestNodeInSectorsList(targetPos, ringSectors);
