@@ -381,40 +381,39 @@ namespace Game.GPS
 
 			// Posiziona l'origine al settore in basso a sinistra
 
-			int playerSectorY = playerSector % sectorLineCount;
-			// playerSectorY, the remainder, is bounded below using x coordinates, and
-			// playerSectorX, the quotient, using z coordinates. The loop rebuilds the index as i +
-			// j * sectorLineCount.
-			int playerSectorX = playerSector / sectorLineCount;
+			int playerSectorColumn = playerSector % sectorLineCount;
+			// The column follows x and the row z. The loop rebuilds the index as i + j *
+			// sectorLineCount.
+			int playerSectorRow = playerSector / sectorLineCount;
 
 			// Calcola il minimo indice di settore in x e il massimo
-			float tangentForwardDistance = sectorCenter.x - sectorSize / 2 - (centerPos.x - radius);
+			float tangentMinXDistance = sectorCenter.x - sectorSize / 2 - (centerPos.x - radius);
 			// Each value is how far the search square extends past that side of the current
 			// sector; a negative value means it stays inside. Otherwise floor(d / size) + 1 more
 			// sectors are added. Example: size 100, a sector spanning x 0..100, position x 10 and
 			// radius 50 give d = 0 - (-40) = 40, so one sector to the left.
-			float tangentBackwardDistance = (centerPos.x + radius) - (sectorCenter.x + sectorSize / 2);
-			int minSectorIndexY = tangentForwardDistance < 0 ? playerSectorY : playerSectorY - (int)(tangentForwardDistance / sectorSize) - 1;
-			int maxSectorIndexY = tangentBackwardDistance < 0 ? playerSectorY : playerSectorY + (int)(tangentBackwardDistance / sectorSize) + 1;
+			float tangentMaxXDistance = (centerPos.x + radius) - (sectorCenter.x + sectorSize / 2);
+			int minSectorColumn = tangentMinXDistance < 0 ? playerSectorColumn : playerSectorColumn - (int)(tangentMinXDistance / sectorSize) - 1;
+			int maxSectorColumn = tangentMaxXDistance < 0 ? playerSectorColumn : playerSectorColumn + (int)(tangentMaxXDistance / sectorSize) + 1;
 
 			// Calcola il minimo indice di settore in z e il massimo
 
-			float tangentLeftDistance = sectorCenter.z - sectorSize / 2 - (centerPos.z - radius);
-			float tangentRightDistance = (centerPos.z + radius) - (sectorCenter.z + sectorSize / 2);
-			int minSectorIndexX = tangentLeftDistance < 0 ? playerSectorX : playerSectorX - (int)(tangentLeftDistance / sectorSize) - 1;
-			int maxSectorIndexX = tangentRightDistance < 0 ? playerSectorX : playerSectorX + (int)(tangentRightDistance / sectorSize) + 1;
+			float tangentMinZDistance = sectorCenter.z - sectorSize / 2 - (centerPos.z - radius);
+			float tangentMaxZDistance = (centerPos.z + radius) - (sectorCenter.z + sectorSize / 2);
+			int minSectorRow = tangentMinZDistance < 0 ? playerSectorRow : playerSectorRow - (int)(tangentMinZDistance / sectorSize) - 1;
+			int maxSectorRow = tangentMaxZDistance < 0 ? playerSectorRow : playerSectorRow + (int)(tangentMaxZDistance / sectorSize) + 1;
 
 			// Controlla che gli indici non eccedano i limiti: eccedere significherebbe causare out of range exception
-			minSectorIndexY = Mathf.Clamp(minSectorIndexY, 0, playerSectorY);
+			minSectorColumn = Mathf.Clamp(minSectorColumn, 0, playerSectorColumn);
 			// Together with the line above, this keeps the span on the grid while always including
 			// the current sector.
-			maxSectorIndexY = Mathf.Clamp(maxSectorIndexY, playerSectorY, sectorLineCount - 1);
-			minSectorIndexX = Mathf.Clamp(minSectorIndexX, 0, playerSectorX);
-			maxSectorIndexX = Mathf.Clamp(maxSectorIndexX, playerSectorX, sectorLineCount - 1);
+			maxSectorColumn = Mathf.Clamp(maxSectorColumn, playerSectorColumn, sectorLineCount - 1);
+			minSectorRow = Mathf.Clamp(minSectorRow, 0, playerSectorRow);
+			maxSectorRow = Mathf.Clamp(maxSectorRow, playerSectorRow, sectorLineCount - 1);
 
-			for(int i = minSectorIndexY; i <= maxSectorIndexY; i++)
+			for(int i = minSectorColumn; i <= maxSectorColumn; i++)
 			{
-				for(int j = minSectorIndexX; j <= maxSectorIndexX; j++)
+				for(int j = minSectorRow; j <= maxSectorRow; j++)
 				{
 					int sector = i + j * sectorLineCount;
 
