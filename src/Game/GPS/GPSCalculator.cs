@@ -89,13 +89,11 @@ namespace Game.GPS
         public static float DistanceBetweenPointAndLine(Vector3 point, Vector3 pointOnLineA,
             Vector3 pointOnLineB)
         {
-            float distance;
             // Distance = |(A - P) x (B - A)| / |B - A|, which also holds in 3D. Example: P
             // (0,0,5), A at the origin and B (10,0,0) give |(0,-50,0)| / 10 = 5. A and B must
             // differ, or this is 0 / 0.
             Vector3 crossProduct = Vector3.Cross(pointOnLineA - point, pointOnLineB - pointOnLineA);
-            distance = crossProduct.magnitude / (pointOnLineB - pointOnLineA).magnitude;
-            return distance;
+            return crossProduct.magnitude / (pointOnLineB - pointOnLineA).magnitude;
         }
 
         /// <summary>
@@ -678,17 +676,17 @@ namespace Game.GPS
 
 			// Two extra slots, [0] and [Count + 1], stay Vector3.zero for the caller to fill with
 			// the end positions. Example: 4 nodes give 6 entries, with the nodes at 1..4.
-			Vector3[] Vector3s = new Vector3[path.Count + 2];
+			Vector3[] positions = new Vector3[path.Count + 2];
 			bool invertedPath = algorithm.PathIsInverted();
 
 			for(int i = 0; i < path.Count; i++)
 			{
 				// When PathIsInverted is false, the node order is reversed.
 				int correctIndex = invertedPath ? i : path.Count - i - 1;
-				Vector3s[i + 1] = path[correctIndex].Point;
+				positions[i + 1] = path[correctIndex].Point;
 			}
 
-			return Vector3s;
+			return positions;
 		}
 
 		/// <summary>
@@ -703,14 +701,14 @@ namespace Game.GPS
 		private static bool IsPointOppositeRoad(Vector3 point, RoadPoint closestNode, out RoadPoint otherEndOfRoad)
 		{
 			otherEndOfRoad = null;
-			float currentMinAngle = 0;
+			float maxCosine = 0;
 
 			// Controlla tutti i nodi nella RoadLinkList del closestNode
 			Vector3 toClosest = closestNode.Point - point;
 			// Both vectors are unit length, so the dot is the cosine of the angle at closestNode
 			// between the point and the candidate. A positive value means the point projects onto
 			// the candidate's side of the node. The largest cosine, meaning the smallest angle,
-			// wins, and currentMinAngle holds that cosine. If the point sits on the node, the
+			// wins, and maxCosine holds that cosine. If the point sits on the node, the
 			// direction is zero, every dot is 0 and nothing is found.
 			Vector3 directionToClosest = toClosest.normalized;
 			for(int i = 0; i < closestNode.RoadLinks.Length; i++)
@@ -718,15 +716,15 @@ namespace Game.GPS
 				RoadPoint otherEndOfRoadCandidate = closestNode.RoadLinks[i].Link;
 
 				Vector3 toOtherEndOfRoadCandidate = (closestNode.Point - otherEndOfRoadCandidate.Point).normalized;
-				float angle = Vector3.Dot(directionToClosest, toOtherEndOfRoadCandidate);
+				float cosine = Vector3.Dot(directionToClosest, toOtherEndOfRoadCandidate);
 
-				if(angle <= 0)
+				if(cosine <= 0)
 					continue;  // Angolo di almeno 90°
 
-				if(otherEndOfRoad == null || angle > currentMinAngle)
+				if(otherEndOfRoad == null || cosine > maxCosine)
 				{
 					otherEndOfRoad = otherEndOfRoadCandidate;
-					currentMinAngle = angle;
+					maxCosine = cosine;
 				}
 			}
 
