@@ -31,7 +31,7 @@ namespace Game.GPS
 		private Mesh mesh;
 		private MeshRenderer meshRenderer;
 		
-		private int oldVertexCount;
+		private int oldPositionCount;
 		
 		private readonly Vector3 nullVector = Vector3.zero;
         private Vector3[] positions;
@@ -71,7 +71,7 @@ namespace Game.GPS
 
 			// Unity rejects triangles that index past the current vertex count, so a larger vertex
 			// set goes in before the triangles that use it.
-			if(oldVertexCount < positions.Length)
+			if(oldPositionCount < positions.Length)
 			{
 				mesh.vertices = GetVertices();
 				mesh.triangles = GetTriangles();
@@ -87,7 +87,7 @@ namespace Game.GPS
 			mesh.RecalculateNormals();
 			mesh.Optimize();
 
-			oldVertexCount = positions.Length;
+			oldPositionCount = positions.Length;
 		}
 
 		private void Start()
@@ -170,12 +170,12 @@ namespace Game.GPS
 		private Vector3[] GetVertices()
 		{
 			// Il doppio perchè per ogni vertice ci vogliono 2 vertici per ogni angolo (totale)
-			int pathLength = positions.Length * 2;
+			int vertexCount = positions.Length * 2;
 
             // Grows with 20 spare vertices, room for ten more positions. The unused tail is zeroed
             // below.
-            if(verticesArray.Length < pathLength)
-                verticesArray = new Vector3[pathLength + 20];
+            if(verticesArray.Length < vertexCount)
+                verticesArray = new Vector3[vertexCount + 20];
 			
 			for(int i = 0; i < positions.Length; i++)
 			{
@@ -214,17 +214,17 @@ namespace Game.GPS
 
                     // The bisector points out of the turn. The sign flips it so left and right
                     // vertices stay on the same sides as at the ends.
-                    int isRightTurn = IsRightTurn(dirOfOffset, previous, current) ? -1 : 1;
+                    int turnSign = IsRightTurn(dirOfOffset, previous, current) ? -1 : 1;
                     // CalculateSimplePath repeats the first position. IsRightTurn then compares
                     // against a zero vector and returns false, so -1 is forced to match the index
                     // 0 rule, left = position + offset.
                     if (i == 1 && positions[i - 1] == positions[i])
                     {
-                        isRightTurn = -1;
+                        turnSign = -1;
                     }
 
-                    leftOffset = positions[i] - dirOfBisec * isRightTurn;
-                    rightOffset = positions[i] + dirOfBisec * isRightTurn;
+                    leftOffset = positions[i] - dirOfBisec * turnSign;
+                    rightOffset = positions[i] + dirOfBisec * turnSign;
 				}
 
                 verticesArray[firstIndex] = new Vector3(leftOffset.x, Y, leftOffset.z);
@@ -232,7 +232,7 @@ namespace Game.GPS
 			}
 
             // Se ci sono pointer vecchi, sostituisci la loro posizione con nullVector
-            for (int i = pathLength; i < verticesArray.Length; i++)
+            for (int i = vertexCount; i < verticesArray.Length; i++)
             {
                 verticesArray[i] = nullVector;
             }
@@ -249,11 +249,11 @@ namespace Game.GPS
 			// Six indices per segment. Segment i joins vertices 2i, 2i+1, 2i+2 and 2i+3 as
 			// triangles (2i+3, 2i+1, 2i) and (2i+3, 2i, 2i+2); for i = 0 these are (3,1,0) and
 			// (3,0,2).
-			int pathLength = (positions.Length - 1) * 6;
+			int indexCount = (positions.Length - 1) * 6;
 
 			// Grows with 54 spare indices, room for nine more segments.
-			if(trianglesArray.Length < pathLength)
-				trianglesArray = new int[pathLength + 54];
+			if(trianglesArray.Length < indexCount)
+				trianglesArray = new int[indexCount + 54];
 
 			// Alla fine del For ogni triangolo, per essere ben definito, ha le coordinate dei suoi 3 vertici nella mesh
 			for(int i = 0; i < positions.Length - 1; i++)
@@ -273,7 +273,7 @@ namespace Game.GPS
 			}
 
 			// Unused trailing indices become 0, forming degenerate triangles that draw nothing.
-			for(int i = pathLength; i < trianglesArray.Length; i++)
+			for(int i = indexCount; i < trianglesArray.Length; i++)
 				trianglesArray[i] = 0;
 
 			return trianglesArray;
