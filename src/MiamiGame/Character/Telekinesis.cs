@@ -128,15 +128,15 @@ namespace MiamiGame.Character
                 {
                     // Pull speed is five times the gap, capped at 20. A 2 m gap gives 10 m/s, and
                     // 5 m would give 25 but is held at 20. Inside 0.1 m the body is stopped.
-                    float distanceAverage = distanceToTarget * 5f;
-                    if (distanceAverage > 20f)
+                    float pullSpeed = distanceToTarget * 5f;
+                    if (pullSpeed > 20f)
                     {
-                        distanceAverage = 20f;
+                        pullSpeed = 20f;
                     }
 
                     targetRigidbody.velocity =
                         (GrabPoint.transform.position + cameraDirectionOffset - target.transform.position).normalized *
-                        distanceAverage;
+                        pullSpeed;
                 }
                 else
                 {
@@ -242,12 +242,12 @@ namespace MiamiGame.Character
                 return;
             }
 
-            bool pseudo = target.GetComponent<CharacterJoint>();
+            bool hasCharacterJoint = target.GetComponent<CharacterJoint>();
             Vector3 pushForce = unityCamera.ScreenPointToRay(TargetManager.Instance.CurrCrosshairPosition).direction *
                                 PushForce;
             // VelocityChange ignores mass, so plain bodies get the same speed change whatever they
             // weigh. Bodies with a CharacterJoint get it scaled by twice their own mass.
-            float multPerMass = pseudo ? targetRigidbody.mass * 2f : 1f;
+            float multPerMass = hasCharacterJoint ? targetRigidbody.mass * 2f : 1f;
             // Applying the force at a point above the hero, not at the body's centre, also adds
             // spin.
             targetRigidbody.AddForceAtPosition(pushForce * multPerMass, transform.position + Vector3.up,
