@@ -70,11 +70,11 @@ namespace Game.Enemy
         {
             // Above two thirds of Max gives 1, above one third gives 2, otherwise 3; with Max 300,
             // 250 gives 1, 200 gives 2, 100 gives 3.
-            if (currentStatus.Health.Current > (currentStatus.Health.Max * 0.6666667f))
+            if (currentStatus.Health.Current > (currentStatus.Health.Max * (2f / 3f)))
             {
                 return 1;
             }
-            if (currentStatus.Health.Current > (currentStatus.Health.Max * 0.33333334f))
+            if (currentStatus.Health.Current > (currentStatus.Health.Max * (1f / 3f)))
             {
                 return 2;
             }
