@@ -12,8 +12,4 @@ public class GameItemSet: Game.Items.GameItem
     /// Index of the superhero set this costume set links to.
     /// </summary>
     public int SuperHeroSetIndex;
-
-    public GameItemSet()
-    {
-    }
 }

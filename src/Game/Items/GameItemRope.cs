@@ -8,10 +8,6 @@ namespace Game.Items
         public GameObject ShotRopeButton;
         public bool UseInFly = false;
 
-        public GameItemRope()
-        {
-        }
-
         public override void Enable()
         {
             // UseInFly chooses which mode is toggled. The other mode's flag stays as it is.

@@ -6,10 +6,6 @@ namespace Game.Items {
         /// </summary>
         public Game.Character.Stats.UpgradeElement UpgradeElement;
 
-        public GameItemUpgrade()
-        {
-        }
-
         public override void OnBuy()
         {
             
