@@ -5,7 +5,7 @@ namespace Game.UI
 {
 	public class FreeGemsPanelController : MonoBehaviour 
 	{
-		private const string openPanelHash = "OpenPanel";
+		private const string openPanelParameter = "OpenPanel";
 
 		private Animator animator;
 		private bool panelIsOpen;
@@ -40,7 +40,7 @@ namespace Game.UI
 
 		private void SetValuesToAnimator()
 		{
-			animator.SetBool(openPanelHash, panelIsOpen);
+			animator.SetBool(openPanelParameter, panelIsOpen);
 		}
 
 		private bool FreeGemsAvailable()
@@ -50,13 +50,13 @@ namespace Game.UI
 
 		private void OpenPanel()
 		{
-			animator.SetBool(openPanelHash, true);
+			animator.SetBool(openPanelParameter, true);
 			panelIsOpen = true;
 		}
 
 		private void ClosePanel()
 		{
-			animator.SetBool(openPanelHash, false);
+			animator.SetBool(openPanelParameter, false);
 			panelIsOpen = false;
 		}
 	}
